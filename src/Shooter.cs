@@ -315,12 +315,13 @@ public class Shooter : MonoBehaviour {
 	private void findCurrentTarget(){
 		Targets = GameObject.FindGameObjectsWithTag(attackTag);
 		float minDist = Mathf.Infinity;
+		Transform previousTarget = currentTarget;
 		foreach(GameObject t in Targets){
 			// The null check comes after the distance call, so it never guards that call.
 			if(Vector3.Distance(this.transform.position, t.transform.position) < minDist && t != null){
 				minDist = Vector3.Distance(this.transform.position, t.transform.position);
 				// An existing target is only replaced once it is more than 52 units away.
-				if(!currentTarget || (currentTarget && Vector3.Distance(this.transform.position, currentTarget.position) > 52)){
+				if(!previousTarget || (previousTarget && Vector3.Distance(this.transform.position, previousTarget.position) > 52)){
 
 				// Police clones are never picked as targets.
 				if(t.name != "Police(Clone)" && t.name != "Police1(Clone)" && t.name != "Police2(Clone)"){
