@@ -158,7 +158,8 @@ public class StillEnemy : MonoBehaviour
 	IEnumerator Decrease()
 	{
 		yield return new WaitForSeconds(3);
-		PHS.HealthReduce();
+		if (CalculateDistance (transform.position, Target.position) < farDist)
+			PHS.HealthReduce();
 		isHit = false;
 
 	}

@@ -29,6 +29,8 @@ public class TimeController : MonoBehaviour
 	Ray ray;
 	public GameObject maincamera;
 	bool check1 = false,check2 = false,check3 = false;
+	// check2, check3 and heliFailStarted let the fail, success and crash dialogs start once a level.
+	bool heliFailStarted;
 
 	/// <summary>
 	/// Indexed by scene build index; a scene index beyond the table throws in Start.
@@ -57,6 +59,8 @@ public class TimeController : MonoBehaviour
 		check3 = false;
 	}
 	IEnumerator Gardezo_Fail(){
+		if (heliFailStarted) yield break;
+		heliFailStarted = true;
 		print ("it is called......");
 		yield return new WaitForSeconds (1);
 		(GameObject.FindWithTag ("MainCamera").GetComponent <GameDialogs> ()).Dia_Failed(string.Empty);
@@ -69,8 +73,8 @@ public class TimeController : MonoBehaviour
 		// Scene 11 counts police as its kill goal, so killing police fails every other level.
 		if(Application.loadedLevel != 11){
 			if (policeCounter >= 1) {
-				// Coroutines are started every frame while the condition holds, so several can run
-				// at once.
+				// Coroutines are started every frame while the condition holds; only the first goes
+				// on.
 				StartCoroutine ("levelFail", "Do Not kill the Police Man!");
 			} 
 			EnemyKilled.GetComponent<UnityEngine.UI.Text> ().text = enemyCounter.ToString ();
@@ -230,6 +234,8 @@ public class TimeController : MonoBehaviour
 	}
 
 	IEnumerator levelComplete() {
+		if (check3) yield break;
+		check3 = true;
 		GetComponent<GameDialogs>().heathBar.SetActive(false);
 		GetComponent<GameDialogs>().btn_Shoot.SetActive(false);
 		yield return new WaitForSeconds(2.5f);
@@ -239,6 +245,8 @@ public class TimeController : MonoBehaviour
 	}
 
 	IEnumerator levelFail(string statement){
+		if (check2) yield break;
+		check2 = true;
 		GetComponent<GameDialogs>().heathBar.SetActive(false);
 		GetComponent<GameDialogs>().btn_Shoot.SetActive(false);
 		yield return new WaitForSeconds(2.5f);

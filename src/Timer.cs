@@ -31,11 +31,11 @@ public class Timer : MonoBehaviour
 
 	void Update()
 	{
-		if (Toggle())
+		if (!Toggle())
 		{
 		}
 		else{
-			// Display refreshes only on frames where Toggle returns false.
+			// Display refreshes once every timeDelay seconds, when Toggle returns true.
 			int SecondsToShow = (int)seconds;
 			TM.text = SecondsToShow.ToString()+"Seconds";
 		}
@@ -69,8 +69,8 @@ public class Timer : MonoBehaviour
 		timeDelay = t;
 	}
 
-	//add specific amount of time to current timer
-	public void Increment(float t)
+	//remove specific amount of time from current timer
+	public void Decrement(float t)
 	{
 		start += t;
 			// Raising start past the current time would give negative elapsed time, so the timer
@@ -80,8 +80,8 @@ public class Timer : MonoBehaviour
 				reset();
 		}
 	}
-	//remove specific amount of time from current timer
-	public void Decrement(float t)
+	//add specific amount of time to current timer
+	public void Increment(float t)
 	{
 		start -= t;
 			if (start < 0)

@@ -7,6 +7,15 @@ public class TimeControllerTests
 	static GameDialogs Dialogs => GameObject.FindWithTag ("MainCamera").GetComponent<GameDialogs> ();
 	static string Shown (string counter) => GameObject.Find (counter).GetComponent<Text> ().text;
 
+	// Hides a shown dialog and lets play go on: no second one follows.
+	static void AssertShownOnce (GameObject panel)
+	{
+		panel.SetActive (false);
+		Time.timeScale = 1;
+		Engine.Run (3);
+		Assert.False (panel.activeSelf);
+	}
+
 	[Fact]
 	public void StartPlaysLevelFourToSuccess ()
 	{
@@ -36,6 +45,7 @@ public class TimeControllerTests
 		Engine.Run (0.2f);
 		Assert.True (Dialogs.successPanel.activeSelf);
 		Assert.Equal (0, Time.timeScale);
+		AssertShownOnce (Dialogs.successPanel);
 	}
 
 	[Fact]
@@ -73,6 +83,7 @@ public class TimeControllerTests
 		Assert.True (Dialogs.failedPanel.activeSelf);
 		Assert.Equal ("Do Not kill the Police Man!", Dialogs.failedPanel.GetComponent<Text> ().text);
 		Assert.Equal (0, Time.timeScale);
+		AssertShownOnce (Dialogs.failedPanel);
 
 		Level.Load (4);
 		Engine.Run (0.1f);
@@ -80,6 +91,7 @@ public class TimeControllerTests
 		Engine.Run (1.1f);
 		Assert.True (Dialogs.failedPanel.activeSelf);
 		Assert.Equal ("", Dialogs.failedPanel.GetComponent<Text> ().text);
+		AssertShownOnce (Dialogs.failedPanel);
 	}
 
 	[Fact]

@@ -22,13 +22,18 @@ public class TimerTests
 		Assert.Equal (4.48f, timer.GetElapsedSeconds (), 2);
 		Assert.Equal ("4Seconds", display.GetComponent<TextMesh> ().text);
 
-		timer.Increment (1);
-		Assert.Equal (3.48f, timer.GetElapsedSeconds (), 2);
 		timer.Decrement (1);
+		Assert.Equal (3.48f, timer.GetElapsedSeconds (), 2);
+		timer.Increment (1);
 		Assert.Equal (4.48f, timer.GetElapsedSeconds (), 2);
-		timer.Increment (10);
+		timer.Decrement (10);
 		Assert.Equal (0, timer.GetElapsedSeconds (), 2);
-		timer.Decrement (100);
+		timer.Increment (100);
 		Assert.Equal (0, timer.GetElapsedSeconds (), 2);
+
+		// with no delay the display follows every frame
+		timer.SetTimeDuration (0);
+		Engine.Run (2.5f);
+		Assert.Equal ("2Seconds", display.GetComponent<TextMesh> ().text);
 	}
 }
