@@ -28,8 +28,8 @@ public class TimeController : MonoBehaviour
 	RaycastHit hit = new RaycastHit();
 	Ray ray;
 	public GameObject maincamera;
-	bool check1 = false,check2 = false,check3 = false;
-	// check2, check3 and heliFailStarted let the fail, success and crash dialogs start once a level.
+	bool waveSpawned = false,failStarted = false,successStarted = false;
+	// failStarted, successStarted and heliFailStarted let each dialog start once a level.
 	bool heliFailStarted;
 
 	/// <summary>
@@ -54,9 +54,9 @@ public class TimeController : MonoBehaviour
 		timeToCompleteLevel = timeToCompleteLevels [Application.loadedLevel];
 		isTimeOver = false;
 		isGamePaused = false;
-		check1 = false;
-		check2 = false;
-		check3 = false;
+		waveSpawned = false;
+		failStarted = false;
+		successStarted = false;
 	}
 	IEnumerator Gardezo_Fail(){
 		if (heliFailStarted) yield break;
@@ -109,9 +109,9 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 8:
-			// check1 makes each reinforcement wave spawn once per level.
-			if (enemyCounter >= 8 && !check1) {
-				check1 = true;
+			// waveSpawned makes each reinforcement wave spawn once per level.
+			if (enemyCounter >= 8 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner>().reSpawnEnemies(6);
 			}
 			if(enemyCounter >= 15) {
@@ -119,8 +119,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 9:
-			if (enemyCounter >= 9 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 9 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner>().reSpawnEnemies(8);
 			}
 			if (enemyCounter >= 17) {
@@ -128,8 +128,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 10:
-			if (enemyCounter >= 10 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 10 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner>().reSpawnEnemies(8);
 			}
 			if (enemyCounter >= 18) {
@@ -142,8 +142,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 12:
-			if (enemyCounter >= 10 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 10 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner>().reSpawnEnemies(8);
 			}
 			if (enemyCounter >= 20) {
@@ -151,8 +151,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 13:
-			if (enemyCounter >= 13 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 13 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner>().reSpawnEnemies(9);
 			}
 			if (enemyCounter >= 22) {
@@ -160,8 +160,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 14:
-			if (enemyCounter >= 13 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 13 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner> ().reSpawnEnemies (9);
 			}
 			if(enemyCounter >= 22) {
@@ -169,8 +169,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 15:
-			if (enemyCounter >= 14 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 14 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner> ().reSpawnEnemies (9);
 			}
 			if(enemyCounter >= 23) {
@@ -178,8 +178,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 16:
-			if (enemyCounter >= 14 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 14 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner> ().reSpawnEnemies (10);
 			}
 			if(enemyCounter >= 24) {
@@ -187,8 +187,8 @@ public class TimeController : MonoBehaviour
 			}
 			break;
 		case 17:
-			if (enemyCounter >= 15 && !check1) {
-				check1 = true;
+			if (enemyCounter >= 15 && !waveSpawned) {
+				waveSpawned = true;
 				gameManager.GetComponent<EnemySpawner> ().reSpawnEnemies (10);
 			}
 			if(enemyCounter >= 25) {
@@ -234,8 +234,8 @@ public class TimeController : MonoBehaviour
 	}
 
 	IEnumerator levelComplete() {
-		if (check3) yield break;
-		check3 = true;
+		if (successStarted) yield break;
+		successStarted = true;
 		GetComponent<GameDialogs>().heathBar.SetActive(false);
 		GetComponent<GameDialogs>().btn_Shoot.SetActive(false);
 		yield return new WaitForSeconds(2.5f);
@@ -245,8 +245,8 @@ public class TimeController : MonoBehaviour
 	}
 
 	IEnumerator levelFail(string statement){
-		if (check2) yield break;
-		check2 = true;
+		if (failStarted) yield break;
+		failStarted = true;
 		GetComponent<GameDialogs>().heathBar.SetActive(false);
 		GetComponent<GameDialogs>().btn_Shoot.SetActive(false);
 		yield return new WaitForSeconds(2.5f);
