@@ -149,9 +149,7 @@ public class StillEnemy : MonoBehaviour
 	{
 
 
-		float distance = Vector3.Distance (Zombies, target);
-
-		return distance;
+		return Vector3.Distance (Zombies, target);
 	}
 
 
